@@ -105,11 +105,14 @@ public class FormStringTests {
 		using( FormString popup = NewPopup( "abc" ) ) {
 			popup.StringUpdate();
 			RectangleF glyphs = RegionBounds( popup );
+			Image glyphImage = popup.BackgroundImage;
 			popup.borderWidth1 = 2;
 			popup.borderWidth2 = 4;
 			popup.borderWidth3 = 6;
 			popup.StringUpdate();
 			RectangleF outlined = RegionBounds( popup );
+			// The replaced bitmap is released, so reusing one popup does not pile up bitmaps.
+			Assert.Throws<ArgumentException>( () => glyphImage.Width );
 			Assert.True( outlined.Left < glyphs.Left && outlined.Right > glyphs.Right );
 			Assert.True( outlined.Top < glyphs.Top && outlined.Bottom > glyphs.Bottom );
 		}
@@ -168,6 +171,7 @@ public class FormStringTests {
 			popup.timeLimit = 200;
 			popup.StringUpdate();
 			popup.Show();
+			Image shown = popup.BackgroundImage;
 			Assert.True( Timer( popup ).Enabled );
 			Ui.PumpUntil( () => !popup.Visible, 5000 );
 			Assert.False( popup.Visible );
@@ -175,6 +179,7 @@ public class FormStringTests {
 			Assert.Equal( new Point( 9999, 9999 ), popup.Location );
 			Assert.False( Timer( popup ).Enabled );
 			Assert.Null( popup.BackgroundImage );
+			Assert.Throws<ArgumentException>( () => shown.Width );
 		}
 	}
 
@@ -200,6 +205,7 @@ public class FormStringTests {
 			Raise( popup, "OnMouseMove", MouseButtons.Left, 35, 12 );
 			Assert.Equal( new Point( start.X + 5, start.Y + 2 ), popup.Location );
 
+			popup.notClose = true;
 			popup.Close();
 			Assert.False( popup.Visible );
 			Assert.False( popup.IsDisposed );

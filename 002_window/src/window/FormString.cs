@@ -473,6 +473,7 @@ namespace window {
 			dc.Clear(Color.FromArgb(79,80,81));
 			dc.Dispose();
 			dc								= null;
+			if( this.BackgroundImage != null ) this.BackgroundImage.Dispose();
 			this.BackgroundImage			= null;
 			Size							= new Size( 10 , 10 );
 			return;
@@ -529,6 +530,7 @@ namespace window {
 				maskColor			= System.Drawing.Color.FromArgb(79,80,81);
 				maskBrush			= new SolidBrush( maskColor );
 				bitmap				= new Bitmap( (int)size.Width + MARGIN , (int)size.Height + MARGIN );
+				dc.Dispose();
 				dc					= Graphics.FromImage( bitmap );
 				dc.SmoothingMode	= SmoothingMode.None;
 				dc.InterpolationMode= InterpolationMode.Default;
@@ -559,14 +561,21 @@ namespace window {
 					borderPen1.Dispose();
 					borderPen2.Dispose();
 					borderPen3.Dispose();
+					borderBrush1.Dispose();
+					borderBrush2.Dispose();
+					borderBrush3.Dispose();
 				}
 				dc.Dispose();
+				stringBrush.Dispose();
+				maskBrush.Dispose();
+				stringFormat.Dispose();
 				// The second trace includes the strokes, so the region and the layout bounds cover
 				// the text plus its outline.
 				windowGraphicsPath	= QuickCalculateGraphicsPath.Calculate(bitmap,maskColor);
 				// Reshaping happens off-screen; LayoutReflect sets the real location afterwards.
 				this.Location		= new Point( 9999 , 9999);
 				windowRect			= new Rectangle( 0 , 0, (int)bitmap.Width , (int)bitmap.Height );
+				if( this.BackgroundImage != null ) this.BackgroundImage.Dispose();
 				this.BackgroundImage= bitmap;
 				// An empty Region constructor gives an infinite region, so without region mode the
 				// whole bitmap rectangle is shown.
@@ -618,11 +627,11 @@ namespace window {
 		}
 
 		/// <summary>
-		/// Closing only hides the window, keeping the instance reusable; the hide still triggers
-		/// Recovery.
+		/// With notClose set, a user's close only hides the window, keeping the instance reusable;
+		/// other closes go through. The hide still triggers Recovery.
 		/// </summary>
 		private void FormString_FormClosing( object sender, FormClosingEventArgs e ) {
-			e.Cancel = true;
+			e.Cancel = this.notClose && e.CloseReason == CloseReason.UserClosing;
 			this.Visible = false;
 		
 
