@@ -38,7 +38,7 @@ namespace JalvaTix
 			 presentParams.Windowed = true;
 			 presentParams.BackBufferCount = 1;
 			 presentParams.SwapEffect = SwapEffect.Flip;
-			 presentParams.BackBufferFormat =  Format.Unknown;;
+			 presentParams.BackBufferFormat =  Format.Unknown;
 			 d3dRenderer = new Device(0, DeviceType.Hardware, this, CreateFlags.HardwareVertexProcessing, presentParams); d3dRenderer.Transform.Projection = Matrix.PerspectiveFovLH((float)Math.PI/4, (float)this.Width/this.Height,1f,150f); 
 			 d3dRenderer.Transform.View = Matrix.LookAtLH(new Vector3(0f, 0.0f, 6f), new Vector3(0f, 0.0f, 0f), new Vector3(0f, 1.0f, 0f));
 			 d3dRenderer.RenderState.Lighting = false;

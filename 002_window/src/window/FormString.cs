@@ -407,7 +407,7 @@ namespace window {
 		/// </summary>
 		private void LayeredReflect(){
 			if( this.type == 2 ) {
-				this.Opacity = (double)this.opacity;
+				this.Opacity = this.opacity;
 				if( this.region ) this.TransparencyKey = this.backColor;
 			}
 		}
@@ -574,7 +574,7 @@ namespace window {
 				windowGraphicsPath	= QuickCalculateGraphicsPath.Calculate(bitmap,maskColor);
 				// Reshaping happens off-screen; LayoutReflect sets the real location afterwards.
 				this.Location		= new Point( 9999 , 9999);
-				windowRect			= new Rectangle( 0 , 0, (int)bitmap.Width , (int)bitmap.Height );
+				windowRect			= new Rectangle( 0 , 0, bitmap.Width , bitmap.Height );
 				if( this.BackgroundImage != null ) this.BackgroundImage.Dispose();
 				this.BackgroundImage= bitmap;
 				// An empty Region constructor gives an infinite region, so without region mode the
@@ -784,7 +784,6 @@ namespace window {
 	public class QuickCalculateGraphicsPath {
 
 		public static unsafe GraphicsPath Calculate(Bitmap bitmap,Color key){
-			Color				color	= key;
 			GraphicsPath		path	= new GraphicsPath();
 			int					left	= -1;
 			Color				col		= Color.Empty;
@@ -798,24 +797,23 @@ namespace window {
 				System.Drawing.Imaging.ImageLockMode.ReadOnly,
 				System.Drawing.Imaging.PixelFormat.Format24bppRgb
 				);
-			IntPtr ptr_bit			= bit_b.Scan0;
 			// Padding bytes at the end of each row. Example: width 5 uses 15 bytes, so a stride of
 			// 16 leaves 1 byte to skip.
 			int stride				= bit_b.Stride - width * 3;
-			byte* pShdData			= (byte*)(void*)ptr_bit;
+			byte* pShdData			= (byte*)bit_b.Scan0;
 
 			for( int top = 0 ; top < height ; top ++ ) {
 				for( int x = 0 ; x < width ; x ++ ) {
 					// The 24-bit format stores each pixel as blue, green, red.
-					int		blue		= *((byte*)pShdData);
-					int		green		= *((byte*)(pShdData + 1));
-					int		red			= *((byte*)(pShdData + 2));
+					int		blue		= *pShdData;
+					int		green		= *(pShdData + 1);
+					int		red			= *(pShdData + 2);
 					col					= Color.FromArgb( red, green , blue );
-					if (col == color && left != -1){
+					if (col == key && left != -1){
 						path.AddRectangle(new Rectangle(left, top, x - left, 1));
 						left = -1;
 					}
-					if (col != color && left == -1){
+					if (col != key && left == -1){
 						left = x;
 					}
 					pShdData			= pShdData + 3;
