@@ -792,22 +792,22 @@ namespace window {
 			int					height	= bitmap.Height;
 
 			// The 24-bit read-only copy drops alpha, so only RGB is compared.
-			System.Drawing.Imaging.BitmapData bit_b = bitmap.LockBits(
+			System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(
 				new Rectangle(0, 0, width, height),
 				System.Drawing.Imaging.ImageLockMode.ReadOnly,
 				System.Drawing.Imaging.PixelFormat.Format24bppRgb
 				);
 			// Padding bytes at the end of each row. Example: width 5 uses 15 bytes, so a stride of
 			// 16 leaves 1 byte to skip.
-			int stride				= bit_b.Stride - width * 3;
-			byte* pShdData			= (byte*)bit_b.Scan0;
+			int padding				= bitmapData.Stride - width * 3;
+			byte* pixel				= (byte*)bitmapData.Scan0;
 
 			for( int top = 0 ; top < height ; top ++ ) {
 				for( int x = 0 ; x < width ; x ++ ) {
 					// The 24-bit format stores each pixel as blue, green, red.
-					int		blue		= *pShdData;
-					int		green		= *(pShdData + 1);
-					int		red			= *(pShdData + 2);
+					int		blue		= *pixel;
+					int		green		= *(pixel + 1);
+					int		red			= *(pixel + 2);
 					col					= Color.FromArgb( red, green , blue );
 					if (col == key && left != -1){
 						path.AddRectangle(new Rectangle(left, top, x - left, 1));
@@ -816,15 +816,15 @@ namespace window {
 					if (col != key && left == -1){
 						left = x;
 					}
-					pShdData			= pShdData + 3;
+					pixel				= pixel + 3;
 				}
 				if ( left != -1 ){
 					path.AddRectangle(new Rectangle(left, top, width - left, 1));
 					left = -1;
 				}
-				pShdData				= pShdData + stride;
+				pixel					= pixel + padding;
 			}
-			bitmap.UnlockBits(bit_b);
+			bitmap.UnlockBits(bitmapData);
 			return path;
 		}
 	}
